@@ -68,13 +68,15 @@ namespace Tests
             Assert.Equal(Prefix + "reboot_devices" + Credentials + port + "}]}", tx.Next());
         }
 
-        [Fact]
-        public void ComTx_sends_send_data_to_rs232()
+        [Theory]
+        [InlineData(0, "48656C6C6F", "send_data_to_rs232", ",\"ack\":1,\"feedback\":1")]
+        [InlineData(1, "0A0B", "send_data_to_ir", "")]
+        public void ComTx_and_IrTx_send_their_data_to_the_port(uint input, string data, string command, string options)
         {
             UserModuleClass_MELRIVO module = Melrivo(1);
             BlockingCollection<string> tx = Values(module.m_StringOutputList[1]);
-            module.m_StringInputList[0].SetValue("48656C6C6F");
-            Assert.Equal(Prefix + "send_data_to_rs232" + Credentials + "\"portOut\":\"2\",\"hexdata\":\"48656C6C6F\",\"ack\":1,\"feedback\":1}]}", tx.Next());
+            module.m_StringInputList[input].SetValue(data);
+            Assert.Equal(Prefix + command + Credentials + "\"portOut\":\"2\",\"hexdata\":\"" + data + "\"" + options + "}]}", tx.Next());
         }
 
         [Fact]
@@ -88,15 +90,6 @@ namespace Tests
 
             module.m_StringInputList[0].SetValue("0A");
             Assert.Contains("\"hexdata\":\"0A\"", tx.Next());
-        }
-
-        [Fact]
-        public void IrTx_sends_send_data_to_ir()
-        {
-            UserModuleClass_MELRIVO module = Melrivo(1);
-            BlockingCollection<string> tx = Values(module.m_StringOutputList[1]);
-            module.m_StringInputList[1].SetValue("0A0B");
-            Assert.Equal(Prefix + "send_data_to_ir" + Credentials + "\"portOut\":\"2\",\"hexdata\":\"0A0B\"}]}", tx.Next());
         }
 
         [Fact]

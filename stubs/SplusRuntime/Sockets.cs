@@ -24,10 +24,10 @@ namespace Crestron.Logos.SplusObjects
     /// </summary>
     public class SplusTcpClient
     {
-        public const int NotConnected = 0;
-        public const int Connected = 2;
-        public const int ConnectFailed = 3;
-        public const int BrokenRemotely = 4;
+        const int NotConnected = 0;
+        const int Connected = 2;
+        const int ConnectFailed = 3;
+        const int BrokenRemotely = 4;
         const int ReconnectDelayMs = 1000;
 
         readonly int bufferSize;
