@@ -101,7 +101,7 @@ namespace Tests
             module.m_StringInputList[2].SetValue(reply);
             Assert.Equal("OK123", comRx.Next());
 
-            module.m_StringInputList[2].SetValue(reply.Replace("\"2\"", "\"3\"") + reply.Replace("OK123", "LATER"));
+            module.m_StringInputList[2].SetValue(reply.Replace("\"2\"", "\"3\"") + reply.Replace(":5,", ":55,") + reply.Replace("OK123", "LATER"));
             Assert.Equal("LATER", comRx.Next());
         }
     }
@@ -173,9 +173,17 @@ namespace Tests
         [Fact]
         public void Reply_for_another_target_sets_nothing()
         {
-            module.m_StringInputList[0].SetValue(Reply.Replace(":6,", ":8,") + Reply.Replace("\"3\",\"portIn\":\"7\"", "\"4\",\"portIn\":\"9\""));
+            module.m_StringInputList[0].SetValue(Reply.Replace(":6,", ":8,") + Reply.Replace(":6,", ":66,") + Reply.Replace("\"3\",\"portIn\":\"7\"", "\"4\",\"portIn\":\"9\""));
             Assert.Equal((2u, (ushort)5), feedback.Next());
             Assert.Equal((4u, (ushort)9), feedback.Next());
+        }
+
+        [Fact]
+        public void Reply_for_a_changed_target_sets_feedback_and_skips_an_output_out_of_range()
+        {
+            module.m_AnalogInputList[1].SetValue(9);
+            module.m_StringInputList[0].SetValue(Reply.Replace(":6,", ":9,").Replace("\"2\"", "\"0\""));
+            Assert.Equal((3u, (ushort)7), feedback.Next());
         }
     }
 
@@ -205,7 +213,7 @@ namespace Tests
         [Fact]
         public void ApplyConfig_reply_sets_the_feedback_of_each_output()
         {
-            module.m_StringInputList[0].SetValue("{\"p_targetId\":7,\"p_cmd\":\"vwApplyConfig\",\"p_data\":[{\"portOut\":\"1\",\"portIn\":\"4\"},{\"portOut\":\"2\",\"portIn\":\"4\"}]}");
+            module.m_StringInputList[0].SetValue("{\"p_targetId\":7,\"p_cmd\":\"vwApplyConfig\",\"p_data\":[{\"portOut\":\"1\",\"portIn\":\"4\"},{\"portOut\":\"51\",\"portIn\":\"4\"},{\"portOut\":\"2\",\"portIn\":\"4\"}]}");
             Assert.Equal((1u, (ushort)4), feedback.Next());
             Assert.Equal((2u, (ushort)4), feedback.Next());
         }

@@ -250,8 +250,8 @@ object RX__DOLLAR___OnChange_3 ( Object __EventInfo__ )
                 // RX$ for the next pass.
                 TEMPRX__DOLLAR__  .UpdateValue ( Functions.Gather( "]}" , RX__DOLLAR__ )  ) ; 
                 __context__.SourceCodeLine = 256;
-                // A reply is used only if it holds both "p_targetId":<TARGET_ID> and
-                // "port":"<PORTID>". Replies for other targets or ports are dropped. The port key
+                // A reply is used only if it holds both "p_targetId":<TARGET_ID> with its comma
+                // and "port":"<PORTID>". Replies for other targets or ports are dropped. The port key
                 // here is "port", not the "portOut"/"portIn" key used when sending.
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( Functions.TestForTrue( Functions.Find( TARGET__DOLLAR__ , TEMPRX__DOLLAR__ ) ) && Functions.TestForTrue( Functions.Find( PORTTEMP__DOLLAR__ , TEMPRX__DOLLAR__ ) )))  ) ) 
                     {
@@ -281,8 +281,8 @@ object RX__DOLLAR___OnChange_3 ( Object __EventInfo__ )
                             MSG__DOLLAR__  .UpdateValue ( SEARCH (  __context__ , ( "\"msg\":\"" ), ( "\"" ), TEMPRX__DOLLAR__)  ) ; 
                             __context__.SourceCodeLine = 281;
                             // Only serial replies are passed on to COMRX$. Reboot and IR replies
-                            // only update STATUS$ and MSG$.
-                            if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( MSG__DOLLAR__ != ""))  ) ) 
+                            // only update STATUS$ and MSG$. A reply with no message ("-") sends nothing.
+                            if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( MSG__DOLLAR__ != "" && MSG__DOLLAR__ != "-"))  ) ) 
                                 {
                                 __context__.SourceCodeLine = 282;
                                 COMRX__DOLLAR__  .UpdateValue ( MSG__DOLLAR__  ) ; 
@@ -328,8 +328,9 @@ object RX__DOLLAR___OnChange_3 ( Object __EventInfo__ )
             
             __context__.SourceCodeLine = 312;
             // Match strings built once at startup from the parameters. Example: TARGET_ID 3 and
-            // PORTID 2 give "p_targetId":3 and "port":"2".
-            MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d}", (ushort)TARGET_ID.Value) ; 
+            // PORTID 2 give "p_targetId":3, (the comma keeps it from matching target 30) and
+            // "port":"2".
+            MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (ushort)TARGET_ID.Value) ; 
             __context__.SourceCodeLine = 313;
             MakeString ( PORTTEMP__DOLLAR__ , "\"port\":\"{0:d}\"", (ushort)PORTID.Value) ; 
             __context__.SourceCodeLine = 315;

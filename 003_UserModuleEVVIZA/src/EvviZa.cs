@@ -250,13 +250,14 @@ public override void LogosSplusInitialize()
     InitialParametersClass.ResolveHostName = __socketinfo__.ResolveHostName;
     _SplusNVRAM = new SplusNVRAM( this );
     // These strings hold at most 3000 characters. Commands from the 5000-character input, and
-    // replies larger than these limits, must fit here to be handled whole.
+    // replies larger than these limits, must fit here to be handled whole. TX$ holds 3500, so
+    // the HTTP headers fit beside a full 3000-character body.
     STEMP1  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 3000, this );
     STEMP2  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 3000, this );
     STRSPLIT1__DOLLAR__  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 3000, this );
     STRSPLIT2__DOLLAR__  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 3000, this );
     RX__DOLLAR__  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 3000, this );
-    TX__DOLLAR__  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 3000, this );
+    TX__DOLLAR__  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 3500, this );
     SESSIONID  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 10, this );
     SEARCH__DOLLAR__  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 30, this );
     CMD__DOLLAR__  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 30, this );

@@ -147,8 +147,13 @@ namespace UserModule_ZALVORO
                 // at the close of its data array. Text after that stays in the buffer for the next
                 // pass, which is why the loop never exits on its own.
                 TEMPRX__DOLLAR__  .UpdateValue ( Functions.Gather ( "]}" , RX__DOLLAR__ )  ) ; 
+                __context__.SourceCodeLine = 186;
+                // The filter is rebuilt from TARGET_ID's present value for each reply, so a target
+                // set or changed after start is matched too.
+                MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID  .UshortValue ) ; 
                 __context__.SourceCodeLine = 187;
-                // Only replies that carry this controller's "p_targetId":N prefix are parsed.
+                // Only replies that carry this controller's "p_targetId":N, key are parsed; the
+                // comma keeps target 1 from matching replies for target 10.
                 // Replies meant for other targets are dropped, and the Gather above has already
                 // removed them from the buffer.
                 if ( Functions.TestForTrue  ( ( Functions.Find( TARGET__DOLLAR__ , TEMPRX__DOLLAR__ ))  ) ) 
@@ -179,12 +184,12 @@ namespace UserModule_ZALVORO
                             __context__.SourceCodeLine = 208;
                             // SEARCH returns "-" when the key or its closing quote is missing.
                             // Such an entry sets no feedback.
-                            if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( PORTOUT__DOLLAR__  !=  "-" ))  ) ) 
+                            if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( PORTOUT__DOLLAR__  !=  "-" && Functions.Atoi( PORTOUT__DOLLAR__ ) >= 1 && Functions.Atoi( PORTOUT__DOLLAR__ ) <= 255 ))  ) ) 
                                 { 
                                 __context__.SourceCodeLine = 209;
                                 // Atoi of the port text is used straight as the feedback index.
-                                // Outputs exist only for 1 to 255, and PORTOUT__DOLLAR__ holds at
-                                // most 4 characters.
+                                // Outputs exist only for 1 to 255, so an entry for any other
+                                // number sets no feedback.
                                 PORTOUT_FB [ Functions.Atoi( PORTOUT__DOLLAR__ )]  .Value = (ushort) ( Functions.Atoi( PORTIN__DOLLAR__ ) ) ; 
                                 } 
                             
@@ -227,10 +232,9 @@ public override object FunctionMain (  object __obj__ )
         SplusExecutionContext __context__ = SplusFunctionMainStartCode();
         
         __context__.SourceCodeLine = 235;
-        // The reply filter is built once at start from TARGET_ID's value at that moment. A later
-        // change to TARGET_ID alters outgoing commands but not which replies are accepted. The
-        // buffer holds 30 characters.
-        MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d}", (short)TARGET_ID  .UshortValue ) ; 
+        // The reply filter is first built at start; the receive loop rebuilds it for each reply
+        // from TARGET_ID's value then. The buffer holds 30 characters.
+        MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID  .UshortValue ) ; 
         
         
     }

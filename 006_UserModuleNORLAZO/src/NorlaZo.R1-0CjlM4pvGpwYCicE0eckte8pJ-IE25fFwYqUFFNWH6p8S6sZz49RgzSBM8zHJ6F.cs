@@ -171,9 +171,14 @@ namespace UserModule_NORLAZO
                 // including it. Each pass of the endless loop therefore handles exactly one reply,
                 // and bytes after the "]}" stay in RX$ for the next pass.
                 TEMPRX__DOLLAR__  .UpdateValue ( Functions.Gather ( "]}" , RX__DOLLAR__ )  ) ; 
+                __context__.SourceCodeLine = 196;
+                // The filter is rebuilt from TARGET_ID's present value for each reply, so a target
+                // set or changed after start is matched too.
+                MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID  .UshortValue ) ; 
                 __context__.SourceCodeLine = 197;
                 // Replies that do not contain this module's target ID are dropped whole, so
-                // several modules can share one RX$ feed.
+                // several modules can share one RX$ feed. The comma after the ID keeps target 7
+                // from matching replies for target 70.
                 if ( Functions.TestForTrue  ( ( Functions.Find( TARGET__DOLLAR__ , TEMPRX__DOLLAR__ ))  ) ) 
                     {
                     __context__.SourceCodeLine = 199;
@@ -191,9 +196,9 @@ namespace UserModule_NORLAZO
                         __context__.SourceCodeLine = 205;
                         PORTIN__DOLLAR__  .UpdateValue ( SEARCH (  __context__ , "\"portIn\":\"", "\"", TEMPRX__DOLLAR__ )  ) ; 
                         __context__.SourceCodeLine = 207;
-                        // SEARCH returns "-" when a field is missing. In that case the feedback
-                        // array is not written.
-                        if ( Functions.TestForTrue  ( ( Functions.BoolToInt (PORTOUT__DOLLAR__ != "-"))  ) ) 
+                        // SEARCH returns "-" when a field is missing. In that case, or when the
+                        // output number is outside 1 to 50, the feedback array is not written.
+                        if ( Functions.TestForTrue  ( ( Functions.BoolToInt (PORTOUT__DOLLAR__ != "-" && Functions.Atoi( PORTOUT__DOLLAR__ ) >= 1 && Functions.Atoi( PORTOUT__DOLLAR__ ) <= 50))  ) ) 
                             {
                             __context__.SourceCodeLine = 208;
                             // PORTOUT_FB is 1-based, from 1 to 50 as set up in
@@ -231,7 +236,7 @@ namespace UserModule_NORLAZO
                                 __context__.SourceCodeLine = 232;
                                 PORTIN__DOLLAR__  .UpdateValue ( SEARCH (  __context__ , "\"portIn\":\"", "\"", TEMPRX__DOLLAR__ )  ) ; 
                                 __context__.SourceCodeLine = 234;
-                                if ( Functions.TestForTrue  ( ( Functions.BoolToInt (PORTOUT__DOLLAR__ != "-"))  ) ) 
+                                if ( Functions.TestForTrue  ( ( Functions.BoolToInt (PORTOUT__DOLLAR__ != "-" && Functions.Atoi( PORTOUT__DOLLAR__ ) >= 1 && Functions.Atoi( PORTOUT__DOLLAR__ ) <= 50))  ) ) 
                                     {
                                     __context__.SourceCodeLine = 235;
                                     PORTOUT_FB [ Functions.Atoi( PORTOUT__DOLLAR__ ) ]  .Value = (ushort) ( Functions.Atoi( PORTIN__DOLLAR__ ) ) ; 
@@ -286,10 +291,10 @@ namespace UserModule_NORLAZO
         {
             SplusExecutionContext __context__ = SplusFunctionMainStartCode();
             __context__.SourceCodeLine = 268;
-            // TARGET$ is built only once, at startup, from the TARGET_ID value present then. Later
-            // changes to TARGET_ID still change outgoing commands, but replies are still filtered
-            // by the startup ID. A TARGET_ID of 7 gives the filter "p_targetId":7.
-            MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d}", (short)TARGET_ID  .UshortValue ) ; 
+            // TARGET$ is first built at startup; the receive loop rebuilds it for each reply from
+            // the TARGET_ID value then. A TARGET_ID of 7 gives the filter "p_targetId":7, (with
+            // the comma).
+            MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID  .UshortValue ) ; 
             
             
         }
