@@ -132,8 +132,9 @@ namespace UserModule_RALDEVIO
                 __context__.SourceCodeLine = 180;
                 TEMPRX__DOLLAR__  .UpdateValue ( Functions.Gather ( "]}" , RX__DOLLAR__ )  ) ; 
                 __context__.SourceCodeLine = 181;
-                // The target marker is rebuilt from TARGET_ID's present value for each reply, so a
-                // target set or changed after start-up is matched too.
+                // The target marker is built from TARGET_ID's present value for each reply, so a
+                // target set or changed after start-up is matched too. The comma after the ID keeps
+                // target 3 from matching 30 to 39.
                 MakeString (  TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID.UshortValue) ; 
                 __context__.SourceCodeLine = 182;
                 if ( Functions.TestForTrue  ( ( Functions.Find( TARGET__DOLLAR__ , TEMPRX__DOLLAR__ ))  ) ) 
@@ -174,10 +175,6 @@ public override object FunctionMain (  object __obj__ )
     {
         SplusExecutionContext __context__ = SplusFunctionMainStartCode();
         
-        __context__.SourceCodeLine = 207;
-        // TARGET$ is first built at start-up; the reply loop rebuilds it for each reply from the
-        // TARGET_ID value then. The comma after the ID keeps target 3 from matching 30 to 39.
-        MakeString (  TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID.UshortValue) ; 
         
         
     }

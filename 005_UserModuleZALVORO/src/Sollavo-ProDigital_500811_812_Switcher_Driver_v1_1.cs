@@ -148,8 +148,8 @@ namespace UserModule_ZALVORO
                 // pass, which is why the loop never exits on its own.
                 TEMPRX__DOLLAR__  .UpdateValue ( Functions.Gather ( "]}" , RX__DOLLAR__ )  ) ; 
                 __context__.SourceCodeLine = 186;
-                // The filter is rebuilt from TARGET_ID's present value for each reply, so a target
-                // set or changed after start is matched too.
+                // The filter is built from TARGET_ID's present value for each reply, so a target
+                // set or changed after start is matched too. The buffer holds 30 characters.
                 MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID  .UshortValue ) ; 
                 __context__.SourceCodeLine = 187;
                 // Only replies that carry this controller's "p_targetId":N, key are parsed; the
@@ -231,10 +231,6 @@ public override object FunctionMain (  object __obj__ )
     {
         SplusExecutionContext __context__ = SplusFunctionMainStartCode();
         
-        __context__.SourceCodeLine = 235;
-        // The reply filter is first built at start; the receive loop rebuilds it for each reply
-        // from TARGET_ID's value then. The buffer holds 30 characters.
-        MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID  .UshortValue ) ; 
         
         
     }

@@ -172,8 +172,9 @@ namespace UserModule_NORLAZO
                 // and bytes after the "]}" stay in RX$ for the next pass.
                 TEMPRX__DOLLAR__  .UpdateValue ( Functions.Gather ( "]}" , RX__DOLLAR__ )  ) ; 
                 __context__.SourceCodeLine = 196;
-                // The filter is rebuilt from TARGET_ID's present value for each reply, so a target
-                // set or changed after start is matched too.
+                // The filter is built from TARGET_ID's present value for each reply, so a target
+                // set or changed after start is matched too. A TARGET_ID of 7 gives the filter
+                // "p_targetId":7, (with the comma).
                 MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID  .UshortValue ) ; 
                 __context__.SourceCodeLine = 197;
                 // Replies that do not contain this module's target ID are dropped whole, so
@@ -290,11 +291,6 @@ namespace UserModule_NORLAZO
         try
         {
             SplusExecutionContext __context__ = SplusFunctionMainStartCode();
-            __context__.SourceCodeLine = 268;
-            // TARGET$ is first built at startup; the receive loop rebuilds it for each reply from
-            // the TARGET_ID value then. A TARGET_ID of 7 gives the filter "p_targetId":7, (with
-            // the comma).
-            MakeString ( TARGET__DOLLAR__ , "\"p_targetId\":{0:d},", (short)TARGET_ID  .UshortValue ) ; 
             
             
         }
