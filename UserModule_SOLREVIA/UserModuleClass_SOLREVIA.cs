@@ -111,12 +111,12 @@ object MVAPPLYCONFIG_OnPush_0 ( Object __EventInfo__ )
     try
     {
         SplusExecutionContext __context__ = SplusThreadStartCode(__eArgs__);
-        CrestronString VIDEOMODETX;
-        VIDEOMODETX  = new CrestronString ( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this ) ;
-        CrestronString AUDIOMODETX;
-        AUDIOMODETX  = new CrestronString ( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this ) ;
-        CrestronString SINGLEMAPTX;
-        SINGLEMAPTX  = new CrestronString ( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this ) ;
+        CrestronString MVSETTINGSTX;
+        MVSETTINGSTX  = new CrestronString ( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this ) ;
+        CrestronString WINDOWIDTX;
+        WINDOWIDTX  = new CrestronString ( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this ) ;
+        CrestronString MACTX;
+        MACTX  = new CrestronString ( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this ) ;
         CrestronString AUDIOTX;
         AUDIOTX  = new CrestronString ( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this ) ;
         CrestronString ONTOPTX;
@@ -132,13 +132,13 @@ object MVAPPLYCONFIG_OnPush_0 ( Object __EventInfo__ )
         if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (LEN1 > 0) ))  ) ) 
             { 
             __context__.SourceCodeLine = 192;
-            MakeString ( SINGLEMAPTX , ",\"macTx\": \"{0}\"", MVSETTINGS_MAC__DOLLAR__ ) ; 
+            MakeString ( MACTX , ",\"macTx\": \"{0}\"", MVSETTINGS_MAC__DOLLAR__ ) ; 
             } 
         
         else 
             { 
             __context__.SourceCodeLine = 196;
-            MakeString ( SINGLEMAPTX , "" ) ; 
+            MakeString ( MACTX , "" ) ; 
             }
         
         __context__.SourceCodeLine = 200;
@@ -194,25 +194,24 @@ object MVAPPLYCONFIG_OnPush_0 ( Object __EventInfo__ )
             }
         
         __context__.SourceCodeLine = 235;
-        // A window id of zero means no per-window settings: VIDEOMODETX stays empty and the MAC,
+        // A window id of zero means no per-window settings: MVSETTINGSTX stays empty and the MAC,
         // audio and on-top values are built but not sent.
         if ( Functions.TestForTrue  ( ( Functions.BoolToInt (MVSETTINGS_WINDOW_ID  .UshortValue == 0) )  ) ) 
             { 
             __context__.SourceCodeLine = 237;
-            MakeString ( VIDEOMODETX , "" ) ; 
+            MakeString ( MVSETTINGSTX , "" ) ; 
             } 
         
         else 
             { 
             __context__.SourceCodeLine = 241;
-            // AUDIOMODETX holds the windowId field here despite its name; it has no leading comma
-            // because it always opens the mvSettings object.
-            MakeString ( AUDIOMODETX , "\"windowId\": \"{0:d}\"", (short)MVSETTINGS_WINDOW_ID  .UshortValue) ; 
+            // WINDOWIDTX has no leading comma because it always opens the mvSettings object.
+            MakeString ( WINDOWIDTX , "\"windowId\": \"{0:d}\"", (short)MVSETTINGS_WINDOW_ID  .UshortValue) ; 
             __context__.SourceCodeLine = 242;
             // mvSettings is emitted only when a window id is set. Order inside the object is
             // windowId, then macTx, isAudio and onTop, each of the last three carrying its own
             // leading comma so that an empty piece leaves valid JSON.
-            MakeString ( VIDEOMODETX , ",\"mvSettings\": [{{{0}{1}{2}{3}}}]", AUDIOMODETX , SINGLEMAPTX , AUDIOTX , ONTOPTX ) ; 
+            MakeString ( MVSETTINGSTX , ",\"mvSettings\": [{{{0}{1}{2}{3}}}]", WINDOWIDTX , MACTX , AUDIOTX , ONTOPTX ) ; 
             }
         
         __context__.SourceCodeLine = 246;
@@ -220,7 +219,7 @@ object MVAPPLYCONFIG_OnPush_0 ( Object __EventInfo__ )
         // credentials, then a single-element p_data array holding mvConfigId and, when present,
         // the mvSettings text. Doubled braces are literal JSON braces; {0:d} and {3:d} print the
         // analog values cast to short, so inputs above 32767 print as negative numbers.
-        MakeString ( TEMPTX__DOLLAR__ , "{{\"p_targetId\":\"{0:d}\",\"p_cmd\":\"mvApplyConfig\",\"p_userName\":\"{1}\",\"p_password\":\"{2}\",\"p_data\":[{{\"mvConfigId\":\"{3:d}\"{4}}}]}}", (short)TARGET_ID  .UshortValue, MNC_USERNAME , MNC_PASSWORD , (short)MVCONFIGID  .UshortValue, VIDEOMODETX) ; 
+        MakeString ( TEMPTX__DOLLAR__ , "{{\"p_targetId\":\"{0:d}\",\"p_cmd\":\"mvApplyConfig\",\"p_userName\":\"{1}\",\"p_password\":\"{2}\",\"p_data\":[{{\"mvConfigId\":\"{3:d}\"{4}}}]}}", (short)TARGET_ID  .UshortValue, MNC_USERNAME , MNC_PASSWORD , (short)MVCONFIGID  .UshortValue, MVSETTINGSTX) ; 
         __context__.SourceCodeLine = 249;
         TOPROCESSOR (  __context__  ) ; 
         
